@@ -487,4 +487,15 @@ public abstract class NicoNicoPublisher
     /// 映像の合成レイアウト情報デフォルトは PortraitCenter と黒背景.
     /// </summary>
     public abstract VideoCompositionLayout PublishVideoCompositionLayout { get; set; }
+
+    /// <summary>
+    /// 配信番組データと Java の配信ラッパーから NicoNicoPublisher を生成する。
+    /// </summary>
+    /// <param name="programJson">配信番組データの JSON.</param>
+    /// <param name="publishWrapperObject">Java の配信ラッパー.</param>
+    /// <returns>生配信でやり取りを行う NicoNicoPublisher.</returns>
+    public static NicoNicoPublisher Create(string programJson, AndroidJavaObject publishWrapperObject)
+    {
+        return new NicoNicoPublisherAndroid(new Program(programJson), publishWrapperObject);
+    }
 }
