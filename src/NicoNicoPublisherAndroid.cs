@@ -180,14 +180,16 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
         {
             // The Java object is read with public left and top fields and width() and height()
             // methods; if it is null, the next line throws.
-            AndroidJavaObject rect = publishWrapperObject.Call<AndroidJavaObject>("getCommentStageRect");
-            return new Rect()
+            using(AndroidJavaObject rect = publishWrapperObject.Call<AndroidJavaObject>("getCommentStageRect"))
             {
-                x = rect.Get<int>("left"),
-                y = rect.Get<int>("top"),
-                width  = rect.Call<int>("width"),
-                height = rect.Call<int>("height"),
-            };
+                return new Rect()
+                {
+                    x = rect.Get<int>("left"),
+                    y = rect.Get<int>("top"),
+                    width  = rect.Call<int>("width"),
+                    height = rect.Call<int>("height"),
+                };
+            }
         }
         set
         {

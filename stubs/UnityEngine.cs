@@ -88,7 +88,7 @@ namespace UnityEngine
     /// Java オブジェクトへのブリッジ。ここでは Java オブジェクトの代わりに .NET オブジェクトを保持し、
     /// 呼び出しをリフレクションで渡す。
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private object target;
 
@@ -132,6 +132,14 @@ namespace UnityEngine
         public T Get<T>(string fieldName)
         {
             return (T)this.target.GetType().GetField(fieldName).GetValue(this.target);
+        }
+
+        /// <summary>
+        /// Java オブジェクトへの参照を手放す。
+        /// </summary>
+        public void Dispose()
+        {
+            this.target = null;
         }
 
         private object invoke(string methodName, object[] args)
