@@ -37,8 +37,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get
         {
-            bool status = publishWrapperObject.Call<bool>("isPublishing");
-            return status;
+            return publishWrapperObject.Call<bool>("isPublishing");
         }
     }
 
@@ -50,8 +49,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get
         {
-            bool status = publishWrapperObject.Call<bool>("isPaused");
-            return status;
+            return publishWrapperObject.Call<bool>("isPaused");
         }
     }
 
@@ -65,8 +63,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
         { 
             // The Java int is cast straight to the enum, so both sides must keep the same member
             // order.
-            int status = publishWrapperObject.Call<int>("getQuality");
-            return (NicoNicoPublisher.Quality)status;
+            return (NicoNicoPublisher.Quality)publishWrapperObject.Call<int>("getQuality");
         }
 
         set 
@@ -85,8 +82,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get 
         { 
-            int status = publishWrapperObject.Call<int>("getCameraMode");
-            return (NicoNicoPublisher.CameraMode)status;
+            return (NicoNicoPublisher.CameraMode)publishWrapperObject.Call<int>("getCameraMode");
         }
 
         set 
@@ -104,8 +100,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get 
         { 
-            float status = publishWrapperObject.Call<float>("getMicrophoneGain");
-            return status;
+            return publishWrapperObject.Call<float>("getMicrophoneGain");
         }
         set 
         { 
@@ -134,8 +129,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get
         {
-            float status = publishWrapperObject.Call<float>("getElapsedTime");
-            return status;
+            return publishWrapperObject.Call<float>("getElapsedTime");
         }
     }
 
@@ -147,8 +141,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get
         {
-            float status = publishWrapperObject.Call<float>("getRemainingTime");
-            return status;
+            return publishWrapperObject.Call<float>("getRemainingTime");
         }
     }
 
@@ -160,8 +153,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     {
         get
         {
-            bool status = publishWrapperObject.Call<bool>("isCommentVisible");
-            return status;
+            return publishWrapperObject.Call<bool>("isCommentVisible");
         }
         set
         {
@@ -208,8 +200,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     /// <c>false</c> 初期化未済時、または放送中に呼び出された時 FALSE が返る.
     public override bool StartPublishing()
     {
-        bool status = publishWrapperObject.Call<bool>("startPublishing");
-        return status;
+        return publishWrapperObject.Call<bool>("startPublishing");
     }
 
     /// <summary>
@@ -219,8 +210,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     /// <c>false</c> 初期化未済時、または放送中ない時に呼び出された時 FALSE が返る.
     public override bool StopPublishing()
     {
-        bool status = publishWrapperObject.Call<bool>("stopPublishing");
-        return status;
+        return publishWrapperObject.Call<bool>("stopPublishing");
     }
 
     /// <summary>
@@ -230,8 +220,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     /// <c>false</c> 初期化未済時、または配信していない場合、既に一時停止中の時に呼び出された時 FALSE が返る.
     public override bool PausePublishing()
     {
-        bool status = publishWrapperObject.Call<bool>("pausePublishing");
-        return status;
+        return publishWrapperObject.Call<bool>("pausePublishing");
     }
 
     /// <summary>
@@ -241,8 +230,7 @@ internal class NicoNicoPublisherAndroid : NicoNicoPublisher
     /// <c>false</c> 放送を再開できない時 FALSE が返る.
     public override bool RestartPublishing()
     {
-        bool status = publishWrapperObject.Call<bool>("restartPublishing");
-        return status;
+        return publishWrapperObject.Call<bool>("restartPublishing");
     }
 
     /// <summary>
